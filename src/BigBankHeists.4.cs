@@ -20,11 +20,9 @@ namespace BigBankHeists
             // runs.
             Function.Call(Hash.REQUEST_ANIM_DICT, "mp_facial");
             Function.Call(Hash.REQUEST_ANIM_DICT, "anim_heist@hs3f@ig10_lockbox_drill@pattern_02@lockbox_01@male@");
-            // This name and the next two contain a space before "@hs3f" while the request above
-            // does not, so they are not the same string as that one.
-            Function.Call(Hash.REQUEST_ANIM_DICT, "anim_heist @hs3f@ig10_lockbox_drill@pattern_02@lockbox_02@male@");
-            Function.Call(Hash.REQUEST_ANIM_DICT, "anim_heist @hs3f@ig10_lockbox_drill@pattern_02@lockbox_03@male@");
-            Function.Call(Hash.REQUEST_ANIM_DICT, "anim_heist @hs3f@ig10_lockbox_drill@pattern_02@lockbox_04@male@");
+            Function.Call(Hash.REQUEST_ANIM_DICT, "anim_heist@hs3f@ig10_lockbox_drill@pattern_02@lockbox_02@male@");
+            Function.Call(Hash.REQUEST_ANIM_DICT, "anim_heist@hs3f@ig10_lockbox_drill@pattern_02@lockbox_03@male@");
+            Function.Call(Hash.REQUEST_ANIM_DICT, "anim_heist@hs3f@ig10_lockbox_drill@pattern_02@lockbox_04@male@");
             Function.Call(Hash.REQUEST_IPL, "plg_01");
             Function.Call(Hash.REQUEST_ANIM_DICT, "anim@heists@ornate_bank@hack");
             cashnuts = false;

@@ -343,8 +343,8 @@ namespace BigBankHeists
             Function.Call(Hash.REQUEST_SCRIPT_AUDIO_BANK, "DLC_MPHEIST/HEIST_FLEECA_DRILL", 1);
             demoncoren = 0;
             Function.Call(Hash.REQUEST_ANIM_DICT, "anim_heist@hs3f@ig10_lockbox_drill@pattern_03@lockbox_01@male@");
-            Function.Call(Hash.REQUEST_ANIM_DICT, "anim_heist @hs3f@ig10_lockbox_drill@pattern_03@lockbox_02@male@");
-            Function.Call(Hash.REQUEST_ANIM_DICT, "anim_heist @hs3f@ig10_lockbox_drill@pattern_03@lockbox_03@male@");
+            Function.Call(Hash.REQUEST_ANIM_DICT, "anim_heist@hs3f@ig10_lockbox_drill@pattern_03@lockbox_02@male@");
+            Function.Call(Hash.REQUEST_ANIM_DICT, "anim_heist@hs3f@ig10_lockbox_drill@pattern_03@lockbox_03@male@");
             Function.Call(Hash.REQUEST_SCRIPT_AUDIO_BANK, "casino_heist_finale_general_01", 0, -1);
             dbai = 10;
         }
@@ -546,6 +546,14 @@ namespace BigBankHeists
             }
 
             foreach (Blip objblipitem in objblips)
+            {
+                if (Function.Call<bool>(Hash.DOES_BLIP_EXIST, objblipitem))
+                {
+                    objblipitem.Remove();
+                }
+            }
+
+            foreach (Blip objblipitem in objblips2)
             {
                 if (Function.Call<bool>(Hash.DOES_BLIP_EXIST, objblipitem))
                 {

@@ -60,6 +60,8 @@ namespace BigBankHeists
                 // These values are only refreshed when the ped is enabled. When it is disabled,
                 // the spawn below reuses whatever ped1model, c1g, c1 and ct1 already held.
                 ped1model = MyIni.Read("Ped1Model", "Settings");
+                arole = MyIni.Read("Ped1Role", "Settings");
+                if (arole == "") { arole = "Crowd Control"; }
                 weaponini(MyIni.Read("Ped1Weapon", "Settings"));
                 // cg is copied right after weaponini runs, so c1g keeps the value that call left.
                 // Moving this line before weaponini would give ped 1 the previous weapon.
@@ -146,6 +148,8 @@ namespace BigBankHeists
                 // The same ordering rules as ped 1 apply: c2g must be taken after weaponini, and
                 // these values are kept from earlier when ped 2 is disabled.
                 ped2model = MyIni.Read("Ped2Model", "Settings");
+                brole = MyIni.Read("Ped2Role", "Settings");
+                if (brole == "") { brole = "Crowd Control"; }
                 weaponini(MyIni.Read("Ped2Weapon", "Settings"));
                 c2g = cg;
                 // A value that isn't a whole number throws here and leaves ped 3 unspawned.
@@ -220,6 +224,8 @@ namespace BigBankHeists
                 // As with the other peds, c3g is copied after weaponini, and values are kept from
                 // earlier when ped 3 is disabled.
                 ped3model = MyIni.Read("Ped3Model", "Settings");
+                crole = MyIni.Read("Ped3Role", "Settings");
+                if (crole == "") { crole = "Crowd Control"; }
                 weaponini(MyIni.Read("Ped3Weapon", "Settings"));
                 c3g = cg;
                 c3[0] = Int32.Parse(MyIni.Read("Ped3Head", "Settings"));

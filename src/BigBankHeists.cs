@@ -853,19 +853,19 @@ namespace BigBankHeists
 
         private int lobbyai = -1;
 
-        List<int> c1 = new List<int>();
+        List<int> c1 = new List<int>(new int[12]);
 
-        List<int> c2 = new List<int>();
+        List<int> c2 = new List<int>(new int[12]);
 
-        List<int> c3 = new List<int>();
+        List<int> c3 = new List<int>(new int[12]);
 
         private int member = 1;
 
-        List<int> ct1 = new List<int>();
+        List<int> ct1 = new List<int>(new int[12]);
 
-        List<int> ct2 = new List<int>();
+        List<int> ct2 = new List<int>(new int[12]);
 
-        List<int> ct3 = new List<int>();
+        List<int> ct3 = new List<int>(new int[12]);
 
         /// <summary>
         /// All three crew slots start with the same model and the same role.
