@@ -127,7 +127,7 @@ namespace BigBankHeists
             {
                 crewheist();
             }
-            if (hei != -1 || mai == 105)
+            if (hei != -1 || mai >= 103)
             {
                 looting();
             }
