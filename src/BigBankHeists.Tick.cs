@@ -475,7 +475,7 @@ namespace BigBankHeists
         private void trolley(Prop prop, Blip blip, string type, int index)
         {
             // The looter's cart is taken while the looter is at it.
-            if (ptrolly >= 0 && ptrolly < 2 && whichtrolley == index)
+            if (mai >= 105 && ptrolly >= 0 && ptrolly < 2 && whichtrolley == index)
             {
                 return;
             }
