@@ -48,7 +48,7 @@ namespace BigBankHeists.Tests
         [Fact]
         public void ABackStackIsTakenOnce()
         {
-            var host = Play.Start("Back Allways Gold = True", "Back Random = False");
+            var host = Play.Start("Back Allways Gold = True", "Back Random = False", "Side Allways Cash = True", "Side Random = False");
             host.Enter();
             host.At("h4_prop_h4_gold_stack_01a");
             host.Do("key E", "frames 1");
