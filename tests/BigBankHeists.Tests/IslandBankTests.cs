@@ -103,9 +103,8 @@ namespace BigBankHeists.Tests
 
             host = Play.Start();
             host.Enter();
-            host.Do("weapon Pistol", "frames 1");
-            ((Ped)Play.Find("s_m_m_security_01")[0]).Health = 0;
-            Assert.DoesNotContain("Bank alerted.", host.Do("wait 12"));
+            Assert.Contains("s_m_m_security_01", host.Do("goto 5301.5 -5173.62 83.52", "kill"));
+            Assert.DoesNotContain("alerted", host.Do("weapon Pistol", "wait 12"));
             host.Do("goto 5318.56 -5185.07 83.52", "frames 1", "key E");
             Assert.Equal(0, Game.Player.WantedLevel);
         }
