@@ -218,13 +218,10 @@ namespace BigBankHeists
             proplist.Clear();
             // The loot stacks and the terminal went with those props, and spawnbank gives them new
             // blips on the way back in, so their old blips go too.
-            foreach (Blip propblip in new Blip[] { sideb, bl1b, bl2b, termb })
-            {
-                if (propblip != null && Function.Call<bool>(Hash.DOES_BLIP_EXIST, propblip))
-                {
-                    propblip.Remove();
-                }
-            }
+            removeblip(sideb);
+            removeblip(bl1b);
+            removeblip(bl2b);
+            removeblip(termb);
             Function.Call((Hash)0x9133955F1A2DA957, false);
             Wait(1000);
             fade(true, 1000);

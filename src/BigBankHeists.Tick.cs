@@ -150,6 +150,14 @@ namespace BigBankHeists
             return ent != null && Function.Call<bool>(Hash.DOES_ENTITY_EXIST, ent);
         }
 
+        private void removeblip(Blip blip)
+        {
+            if (blip != null && Function.Call<bool>(Hash.DOES_BLIP_EXIST, blip))
+            {
+                blip.Remove();
+            }
+        }
+
         private void playanim(Ped ped, string dict, string anim)
         {
             Function.Call(Hash.TASK_PLAY_ANIM, ped, dict, anim, 8f, -8f, -1, 1, 0f, false, false, false);
@@ -216,7 +224,7 @@ namespace BigBankHeists
             if (tl1i == 21 && Game.GameTime > playergrabcasht1 + 6000)
             {
                 totaltake += trollyworth(vaultcontstring);
-                if (vaultt1blip != null && Function.Call<bool>(Hash.DOES_BLIP_EXIST, vaultt1blip)) { vaultt1blip.Remove(); }
+                removeblip(vaultt1blip);
                 if (lindexphasenum == 1) { v1l = true; }
                 if (lindexphasenum == 2) { v2l = true; }
                 if (lindexphasenum == 3) { v3l = true; }
@@ -244,7 +252,7 @@ namespace BigBankHeists
             if (cashtablelooting1index2 == 31 && Game.GameTime > cashanimt1int + 4000 * tablerangefloat2)
             {
                 cashprop2.Delete();
-                if (cashtable1blip2 != null && Function.Call<bool>(Hash.DOES_BLIP_EXIST, cashtable1blip2)) { cashtable1blip2.Remove(); }
+                removeblip(cashtable1blip2);
                 cashtablelooting1index2 = 32;
             }
             if (cashtablelooting1index2 == 32 && Game.GameTime > cashanimt1int + 4000 * bagrangefloat2)
@@ -285,7 +293,7 @@ namespace BigBankHeists
             if (dbai == 12)
             {
                 Game.Player.Character.Task.ClearAll();
-                if (depoblip != null && Function.Call<bool>(Hash.DOES_BLIP_EXIST, depoblip)) { depoblip.Remove(); }
+                removeblip(depoblip);
                 if (dindexphasenum == 2) { depo22done = true; } else { depo1done = true; }
                 lootingdisabled = false;
                 dbai = -1;
@@ -426,7 +434,7 @@ namespace BigBankHeists
                 {
                     vdoorop = true;
                     vdoor.Rotation = new Vector3(0f, 0f, 118.7139f);
-                    if (termb != null && Function.Call<bool>(Hash.DOES_BLIP_EXIST, termb)) { termb.Remove(); }
+                    removeblip(termb);
                     spawnvault();
                 }
                 else
@@ -674,6 +682,7 @@ namespace BigBankHeists
         /// </summary>
         private void looterstages()
         {
+            tptt();
             if (ptrolly == -1)
             {
                 looter = null;
@@ -694,7 +703,6 @@ namespace BigBankHeists
             }
             if (ptrolly == -2)
             {
-                tptt();
                 if (looter.Position.DistanceTo(pedloottrollyprop.Position) < 1.5f)
                 {
                     // The player may have emptied this cart first; then another is picked.
@@ -707,7 +715,6 @@ namespace BigBankHeists
                     playanim(looter, "anim@heists@ornate_bank@grab_cash", "grab");
                     pldt = Game.GameTime;
                     ptrolly = 1;
-                    tptt();
                 }
             }
             if (ptrolly == 1 && Game.GameTime > pldt + 6000)
