@@ -465,7 +465,7 @@ namespace BigBankHeists
             if (!sidelooted && exists(sideloot) && near(sideloot.Position, 1.8f)) { table(sideloot, sideb, sidemodel); }
             if (!b1l && exists(blp1) && near(blp1.Position, 1.8f)) { table(blp1, bl1b, bmodel); }
             if (!b2l && exists(blp2) && near(blp2.Position, 1.8f)) { table(blp2, bl2b, bmodel); }
-            if (!depo1done && exists(depobocprop2) && near(depobocprop2.Position, 1.8f))
+            if (!depo1done && exists(depobocprop2) && depobocprop2 != depobocprop22 && near(depobocprop2.Position, 1.8f))
             {
                 DisplayexitDCHstarthelp("Press ~INPUT_CONTEXT~ to drill the deposit boxes.");
                 if (Game.IsKeyPressed(Keys.E))

@@ -101,6 +101,8 @@ namespace BigBankHeists.Tests
             host.Do("key E");
             Assert.Equal(4, GameState.Blips.Count(b => b.Exists() && b.Position.Z > 112f && b.Position.Z < 113.5f && new[] { "Cash", "Gold", "Diamonds" }.Contains(b.Name)));
             Assert.Equal(2, Play.Blips().Count(b => b == "Deposit Boxes"));
+            string output = host.Do("goto -1652.19 490.47 118.36", "frames 1", "key E", "wait 10", "key E", "wait 10");
+            Assert.Equal(3, output.Split('\n').Count(l => l.StartsWith("[subtitle] Deposit box")));
         }
 
         [Fact]
