@@ -186,7 +186,11 @@ namespace BigBankHeists
         private void spawnattatchedprop(string model, Vector3 pos, Vector3 rot, Prop parent)
         {
             pos = new Vector3(pos.X, pos.Y, pos.Z);
+            Prop lastprop = temproprdr;
             spawnproptolistrdr(model, pos, rot, true, true, attatchlist);
+            // A model that spawns nothing leaves the previous prop in temproprdr, so nothing is
+            // attached.
+            if (temproprdr == lastprop) return;
             // The same vector is first the spawn position and then the offset from bone 0 of the
             // parent.
             temproprdr.AttachTo(parent, 0, pos, rot);

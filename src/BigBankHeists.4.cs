@@ -229,11 +229,11 @@ namespace BigBankHeists
             spawnproptolistrdr("ch_prop_ch_sec_cabinet_02a", new GTA.Math.Vector3(5320.178f, -5207.757f, 84.7186f), new GTA.Math.Vector3(0f, 0f, 90f), true, true, proplist);
             spawnproptolistrdr("ch_prop_ch_sec_cabinet_02a", new GTA.Math.Vector3(5320.178f, -5208.756f, 84.7186f), new GTA.Math.Vector3(0f, 0f, 90f), true, true, proplist);
             spawnproptolistrdr("ch_prop_ch_sec_cabinet_02a", new GTA.Math.Vector3(5319.1357f, -5205.75f, 84.9186f), new GTA.Math.Vector3(0f, 0f, 142.0233f), true, true, proplist);
-            // Busy-wait with no Script.Wait: while the last prop is missing, the script gives no
-            // time back to the game. This blocks until the final spawn exists so that the props
-            // are in place before the exit data and loot below are set up.
+            // This waits, giving the game its frames, until the final spawn exists so that the
+            // props are in place before the exit data and loot below are set up.
             while (!Function.Call<bool>(Hash.DOES_ENTITY_EXIST, temproprdr))
             {
+                Script.Wait(50);
             }
             Script.Wait(10);
             // For each branch outpos and outhed1 are one point with its heading and bck and
