@@ -559,14 +559,6 @@ namespace BigBankHeists
                 }
             }
 
-            foreach (Blip objblipitem in objblips2)
-            {
-                if (Function.Call<bool>(Hash.DOES_BLIP_EXIST, objblipitem))
-                {
-                    objblipitem.Remove();
-                }
-            }
-
             foreach (Prop propitem in proplist)
             {
                 if (Function.Call<bool>(Hash.DOES_ENTITY_EXIST, propitem))
