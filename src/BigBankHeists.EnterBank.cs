@@ -150,7 +150,6 @@ namespace BigBankHeists
         {
             if (ped1enabled)
             {
-                int pl = Function.Call<int>(Hash.GET_PED_GROUP_INDEX, Game.Player.Character.Handle);
                 ap.Position = pos;
                 ap.Heading = head;
             }

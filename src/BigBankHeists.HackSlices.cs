@@ -317,14 +317,14 @@ namespace BigBankHeists
             {
                 // Only entities that still exist are deleted. Handles removed earlier by the game
                 // or by a previous clear are skipped.
-                if(Function.Call<bool>(Hash.DOES_ENTITY_EXIST, new InputArgument[] { mx }))
+                if(Function.Call<bool>(Hash.DOES_ENTITY_EXIST, mx))
                 {
                     mx.Delete();
                 }
             }
             foreach(Prop p in proplist)
             {
-                if(Function.Call<bool>(Hash.DOES_ENTITY_EXIST, new InputArgument[] { p }))
+                if(Function.Call<bool>(Hash.DOES_ENTITY_EXIST, p))
                 {
                     p.Delete();
                 }
@@ -333,7 +333,7 @@ namespace BigBankHeists
             {
                 // The same rule applies to markers: blips that no longer exist are not removed
                 // again.
-                if (Function.Call<bool>(Hash.DOES_BLIP_EXIST, new InputArgument[] { x }))
+                if (Function.Call<bool>(Hash.DOES_BLIP_EXIST, x))
                 {
                     x.Remove();
                 }
@@ -347,17 +347,13 @@ namespace BigBankHeists
         /// </summary>
         void fade(bool inorout, int time)
         {
-            bool cuick = false;
-            if (!cuick)
+            if (inorout) //true for fade in, false for fade out
             {
-                if (inorout) //true for fade in, false for fade out
-                {
-                    Game.FadeScreenIn(time);
-                }
-                else
-                {
-                    Game.FadeScreenOut(time);
-                }
+                Game.FadeScreenIn(time);
+            }
+            else
+            {
+                Game.FadeScreenOut(time);
             }
         }
 

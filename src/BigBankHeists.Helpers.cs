@@ -94,7 +94,6 @@ namespace BigBankHeists
         {
             float x = 0.85f;
             float posY = 0.97f;
-            Vector3 size = Call<Vector3>(GET_TEXTURE_RESOLUTION, "timerbars", "all_black_bg");
             float width = 0.21f;
             float height = 0.04f;
             float heading = 0.0f;
@@ -185,7 +184,6 @@ namespace BigBankHeists
 
         private void spawnattatchedprop(string model, Vector3 pos, Vector3 rot, Prop parent)
         {
-            pos = new Vector3(pos.X, pos.Y, pos.Z);
             Prop lastprop = temproprdr;
             spawnproptolistrdr(model, pos, rot, true, true, attatchlist);
             // A model that spawns nothing leaves the previous prop in temproprdr, so nothing is
@@ -208,7 +206,6 @@ namespace BigBankHeists
 
         private void spawnpedtolist(string modelname, Vector3 pos, float heading, bool addtohostagelist, bool givegun, GTA.Native.WeaponHash gun, bool equip)
         {
-            bool withtemproutine = true;
             // The placeholder "tmh" is replaced by the model name stored in the tmh field.
             if (modelname == "tmh")
             {
@@ -229,48 +226,45 @@ namespace BigBankHeists
                 if (!model.IsLoaded) Wait(50);
                 if (!model.IsLoaded) Wait(50);
                 if (!model.IsLoaded) Wait(2000);
-                if (withtemproutine)
+                Ped temp = World.CreatePed(model, pos, heading);
+                while (!Call<bool>(DOES_ENTITY_EXIST, temp)) Wait(50);
+                if (givegun)
                 {
-                    Ped temp = World.CreatePed(model, pos, heading);
-                    while (!Call<bool>(DOES_ENTITY_EXIST, temp)) Wait(50);
-                    if (givegun)
+                    // Each armed ped gets 999 rounds.
+                    temp.Weapons.Give(gun, 999, equip, true);
+                }
+                temp.RandomizeOutfit();
+                tped = temp;
+                // Without atl the ped is spawned but is reachable only through tped, not
+                // through any list.
+                if (atl)
+                {
+                    pedlist.Add(temp);
+                    if (addtohostagelist)
                     {
-                        // Each armed ped gets 999 rounds.
-                        temp.Weapons.Give(gun, 999, equip, true);
+                        Call(SET_PED_FLEE_ATTRIBUTES, temp, 0, 0);
+
+                        Call(SET_PED_COMBAT_ATTRIBUTES, temp, 17, 1);
+                        Call(SET_PED_FLEE_ATTRIBUTES, temp, 0, 0);
+
+                        Call(SET_PED_COMBAT_ATTRIBUTES, temp, 17, 1);
+
+
+                        // Hostages stop reacting to ambient events and follow only scripted
+                        // tasks.
+                        Call(SET_BLOCKING_OF_NON_TEMPORARY_EVENTS, temp, true);
+
+                        hostagepeds.Add(temp);
                     }
-                    temp.RandomizeOutfit();
-                    tped = temp;
-                    // Without atl the ped is spawned but is reachable only through tped, not
-                    // through any list.
-                    if (atl)
+                    // modelname is compared after the tmh substitution. enems puts every ped
+                    // in this group whatever its model.
+                    if (modelname == "s_m_y_cop_01" || modelname == "s_m_y_swat_01" || enems)
                     {
-                        pedlist.Add(temp);
-                        if (addtohostagelist)
-                        {
-                            Call(SET_PED_FLEE_ATTRIBUTES, temp, 0, 0);
+                        coppeds.Add(temp);
 
-                            Call(SET_PED_COMBAT_ATTRIBUTES, temp, 17, 1);
-                            Call(SET_PED_FLEE_ATTRIBUTES, temp, 0, 0);
-
-                            Call(SET_PED_COMBAT_ATTRIBUTES, temp, 17, 1);
-
-
-                            // Hostages stop reacting to ambient events and follow only scripted
-                            // tasks.
-                            Call(SET_BLOCKING_OF_NON_TEMPORARY_EVENTS, temp, true);
-
-                            hostagepeds.Add(temp);
-                        }
-                        // modelname is compared after the tmh substitution. enems puts every ped
-                        // in this group whatever its model.
-                        if (modelname == "s_m_y_cop_01" || modelname == "s_m_y_swat_01" || enems)
-                        {
-                            coppeds.Add(temp);
-
-                            // The group is identified by the hash of the name, so any code using
-                            // the same string refers to the same group.
-                            tped.RelationshipGroup = Game.GenerateHash("bagbigbank");
-                        }
+                        // The group is identified by the hash of the name, so any code using
+                        // the same string refers to the same group.
+                        tped.RelationshipGroup = Game.GenerateHash("bagbigbank");
                     }
                 }
             }
@@ -283,7 +277,6 @@ namespace BigBankHeists
             Game.DisableControlThisFrame(2, GTA.Control.Phone);
             float x = 0.5f;
             float posY = 0.5f;
-            Vector3 size = Call<Vector3>(GET_TEXTURE_RESOLUTION, textureDict, textureName);
             // Full width and height centred at 0.5, 0.5, so the sprite covers the whole screen.
             float width = 1f;
             float height = 1f;
@@ -306,7 +299,6 @@ namespace BigBankHeists
         {
             float x = 0.63f;
             float posY = 0.6f;
-            Vector3 size = Call<Vector3>(GET_TEXTURE_RESOLUTION, textureDict, textureName);
             float width = 0.25f;
             float height = 0.5f;
             float heading = 0.0f;
@@ -330,7 +322,6 @@ namespace BigBankHeists
         {
             float x = 0.326f;
             float posY = 0.358f;
-            Vector3 size = Call<Vector3>(GET_TEXTURE_RESOLUTION, textureDict, textureName);
             float width = 0.24f;
             float height = 0.07f;
             float heading = 0.0f;
@@ -349,7 +340,6 @@ namespace BigBankHeists
         {
             float x = 0.326f;
             float posY = 0.428f;
-            Vector3 size = Call<Vector3>(GET_TEXTURE_RESOLUTION, textureDict, textureName);
             float width = 0.24f;
             float height = 0.07f;
             float heading = 0.0f;
@@ -368,7 +358,6 @@ namespace BigBankHeists
         {
             float x = 0.326f;
             float posY = 0.498f;
-            Vector3 size = Call<Vector3>(GET_TEXTURE_RESOLUTION, textureDict, textureName);
             float width = 0.24f;
             float height = 0.07f;
             float heading = 0.0f;
@@ -387,7 +376,6 @@ namespace BigBankHeists
         {
             float x = 0.326f;
             float posY = 0.568f;
-            Vector3 size = Call<Vector3>(GET_TEXTURE_RESOLUTION, textureDict, textureName);
             float width = 0.24f;
             float height = 0.07f;
             float heading = 0.0f;
@@ -406,7 +394,6 @@ namespace BigBankHeists
         {
             float x = 0.326f;
             float posY = 0.638f;
-            Vector3 size = Call<Vector3>(GET_TEXTURE_RESOLUTION, textureDict, textureName);
             float width = 0.24f;
             float height = 0.07f;
             float heading = 0.0f;
@@ -425,7 +412,6 @@ namespace BigBankHeists
         {
             float x = 0.326f;
             float posY = 0.708f;
-            Vector3 size = Call<Vector3>(GET_TEXTURE_RESOLUTION, textureDict, textureName);
             float width = 0.24f;
             float height = 0.07f;
             float heading = 0.0f;
@@ -444,7 +430,6 @@ namespace BigBankHeists
         {
             float x = 0.326f;
             float posY = 0.778f;
-            Vector3 size = Call<Vector3>(GET_TEXTURE_RESOLUTION, textureDict, textureName);
             float width = 0.24f;
             float height = 0.07f;
             float heading = 0.0f;
@@ -463,7 +448,6 @@ namespace BigBankHeists
         {
             float x = 0.326f;
             float posY = 0.848f;
-            Vector3 size = Call<Vector3>(GET_TEXTURE_RESOLUTION, textureDict, textureName);
             float width = 0.24f;
             float height = 0.07f;
             float heading = 0.0f;

@@ -397,21 +397,21 @@ namespace BigBankHeists
                 // to 4 give cash (5 in 10), 5 to 8 give gold (4 in 10), and 9 gives diamonds (1 in
                 // 10). The second trolley draws again on its own.
                 int num = Function.Call<int>(Hash.GET_RANDOM_INT_IN_RANGE, 0, 10);
-                if (num < 5.0)
+                if (num < 5)
                 {
                     vmodel = "ch_prop_ch_cash_trolly_01c";
                     vaultcontstring2 = "Cash";
                     ttype2 = "Cash";
                 }
 
-                if (num > 4.0 && num < 9.0)
+                if (num > 4 && num < 9)
                 {
                     vmodel = "ch_prop_gold_trolly_01c";
                     vaultcontstring2 = "Gold";
                     ttype2 = "Gold";
                 }
 
-                if (num > 8.0)
+                if (num > 8)
                 {
                     vmodel = "ch_prop_diamond_trolly_01c";
                     vaultcontstring2 = "Diamonds";
@@ -419,21 +419,21 @@ namespace BigBankHeists
                 }
 
                 num = Function.Call<int>(Hash.GET_RANDOM_INT_IN_RANGE, 0, 10);
-                if (num < 5.0)
+                if (num < 5)
                 {
                     vmodel2 = "ch_prop_ch_cash_trolly_01c";
                     vaultcontstring3 = "Cash";
                     ttype3 = "Cash";
                 }
 
-                if (num > 4.0 && num < 9.0)
+                if (num > 4 && num < 9)
                 {
                     vmodel2 = "ch_prop_gold_trolly_01c";
                     vaultcontstring3 = "Gold";
                     ttype3 = "Gold";
                 }
 
-                if (num > 8.0)
+                if (num > 8)
                 {
                     vmodel2 = "ch_prop_diamond_trolly_01c";
                     vaultcontstring3 = "Diamonds";

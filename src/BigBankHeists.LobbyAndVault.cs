@@ -57,8 +57,6 @@ namespace BigBankHeists
         /// </summary>
         private string rndm(int b)
         {
-            string rndpedmodel = "";
-
             switch (b)
             {
 
@@ -67,39 +65,39 @@ namespace BigBankHeists
                     switch (rndpedtypecivs)
                     {
                         case 0:
-                            return rndpedmodel = "a_f_y_bevhills_03";                        
+                            return "a_f_y_bevhills_03";                        
                         case 1:
-                            return rndpedmodel = "a_f_y_bevhills_01";                            
+                            return "a_f_y_bevhills_01";                            
                         case 2:
-                            return rndpedmodel = "a_f_o_soucent_02";                            
+                            return "a_f_o_soucent_02";                            
                         case 3:
-                            return rndpedmodel = "a_f_o_salton_01";                            
+                            return "a_f_o_salton_01";                            
                         case 4:
-                            return rndpedmodel = "a_f_m_business_02";                            
+                            return "a_f_m_business_02";                            
                         case 5:
-                            return rndpedmodel = "a_f_m_ktown_01";                            
+                            return "a_f_m_ktown_01";                            
                         case 6:
-                            return rndpedmodel = "a_f_y_vinewood_02";                            
+                            return "a_f_y_vinewood_02";                            
                         case 7:
-                            return rndpedmodel = "a_m_o_ktown_01";                            
+                            return "a_m_o_ktown_01";                            
                         case 8:
-                            return rndpedmodel = "a_m_m_polynesian_01";                           
+                            return "a_m_m_polynesian_01";                           
                         case 9: 
-                            return rndpedmodel = "a_f_y_tourist_02";
+                            return "a_f_y_tourist_02";
                         case 10: 
-                            return rndpedmodel = "a_m_m_bevhills_02";
+                            return "a_m_m_bevhills_02";
                         case 11: 
-                            return rndpedmodel = "a_m_y_genstreet_02";
+                            return "a_m_y_genstreet_02";
                         case 12: 
-                            return rndpedmodel = "a_m_y_genstreet_01";
+                            return "a_m_y_genstreet_01";
                         case 13: 
-                            return rndpedmodel = "a_m_y_busicas_01";
+                            return "a_m_y_busicas_01";
                         case 14: 
-                            return rndpedmodel = "a_m_y_eastsa_01";
+                            return "a_m_y_eastsa_01";
                         case 15: 
-                            return rndpedmodel = "a_m_y_stbla_02";
+                            return "a_m_y_stbla_02";
                         case 16: 
-                            return rndpedmodel = "a_m_y_gencaspat_01"; 
+                            return "a_m_y_gencaspat_01"; 
                     }
 
                     break;
@@ -111,19 +109,19 @@ namespace BigBankHeists
                     {
 
                         case 0:
-                            return rndpedmodel = "a_m_y_business_02";
+                            return "a_m_y_business_02";
                         case 1:
-                            return rndpedmodel = "a_m_y_business_02";
+                            return "a_m_y_business_02";
                         case 2:
-                            return rndpedmodel = "a_m_y_business_02";
+                            return "a_m_y_business_02";
                         case 3:
-                            return rndpedmodel = "a_f_y_business_04";
+                            return "a_f_y_business_04";
                         case 4:
-                            return rndpedmodel = "a_f_y_business_04";
+                            return "a_f_y_business_04";
                         case 5:
-                            return rndpedmodel = "a_f_y_business_02";
+                            return "a_f_y_business_02";
                         case 6:
-                            return rndpedmodel = "a_f_y_business_02";
+                            return "a_f_y_business_02";
                     }
 
                     break;
@@ -133,7 +131,7 @@ namespace BigBankHeists
 
             }
 
-            return rndpedmodel;
+            return "";
         }
         /// <summary>
         /// Returns a delay in milliseconds between 1000 and 6000. Three of the eight draws give

@@ -63,7 +63,7 @@ namespace BigBankHeists
             Function.Call(Hash.REQUEST_IPL, "prologue03b_lod");
             Function.Call(Hash.REQUEST_IPL, "prologue03_grv_dug");
             Function.Call(Hash.REQUEST_IPL, "prologue03_grv_dug_lod");
-            // prologue01b is requested a second time here; a map section that is already requested
+            // prologue03b is requested a second time here; a map section that is already requested
             // stays loaded, so the repeat changes nothing.
             Function.Call(Hash.REQUEST_IPL, "prologue03b");
             Function.Call(Hash.REQUEST_IPL, "prologue0_grv_torch");

@@ -5,9 +5,7 @@ using GTA;
 using GTA.Math;
 using GTA.Native;
 using System.Drawing;
-using System.Reflection.Emit;
 using System.Media;
-using System.Runtime.Remoting.Metadata.W3cXsd2001;
 
 namespace BigBankHeists
 {
