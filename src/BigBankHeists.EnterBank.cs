@@ -114,11 +114,11 @@ namespace BigBankHeists
             fade(true, 1000);
             Game.Player.CanControlCharacter = true;
             Game.Player.Character.IsInvincible = false;
-            whib = w;
+            whichbank = w;
             initb = false;
-            // Only whib values 0 to 4 set an exit point. Any other value leaves outpos and outhed1
-            // as they were from a previous robbery.
-            switch (whib)
+            // Only whichbank values 0 to 4 set an exit point. Any other value leaves outpos and
+            // outhed1 as they were from a previous robbery.
+            switch (whichbank)
             {
                 case 0:
                     outhed1 = 93.52f;
@@ -282,7 +282,7 @@ namespace BigBankHeists
             // reference hour to compare against.
             lasthour = Function.Call<int>(Hash.GET_CLOCK_HOURS);
 
-            whib = a;
+            whichbank = a;
 
             Function.Call(Hash.REQUEST_SCRIPT_AUDIO_BANK, "HUD_MINI_GAME_SOUNDSET", 1);
             Function.Call(Hash.PLAY_SOUND_FRONTEND, -1, "CHECKPOINT_PERFECT", "HUD_MINI_GAME_SOUNDSET", 1);

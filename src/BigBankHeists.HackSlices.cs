@@ -15,7 +15,7 @@ namespace BigBankHeists
         /// to 7 matches no branch and leaves that slot's previous name in place. Each slot is
         /// checked on its own, so two equal indices give two equal names.
         /// </summary>
-        void selectingthingstuff()
+        void selectslices()
         {
             if (hackone == 0)
             {
@@ -279,7 +279,7 @@ namespace BigBankHeists
         /// Puts the puzzle back into its fixed starting layout, with indices, names and selector
         /// position set together.
         /// </summary>
-        void defaultshi()
+        void resethack()
         {
             // The eight starting indices are a permutation of 0 to 7, so every slot begins on a
             // different slice.
@@ -293,10 +293,10 @@ namespace BigBankHeists
             hackone = 1;
             spriteXselect = 0.326f;
             spriteYselect = 0.358f;
-            // These names must match the indices above under the selectingthingstuff mapping:
+            // These names must match the indices above under the selectslices mapping:
             // hackone 1 gives slice_02, hacktwo 4 gives slice_05 and hackeight 5 gives slice_06.
             // Change an index and its name together, or the stored index and the shown slice
-            // disagree until selectingthingstuff runs again.
+            // disagree until selectslices runs again.
             cayos1 = "fingerprint_hacking_minigame_fingerprints_01_slice_02";
             cayos2 = "fingerprint_hacking_minigame_fingerprints_01_slice_05";
             cayos3 = "fingerprint_hacking_minigame_fingerprints_01_slice_01";

@@ -11,7 +11,7 @@ namespace BigBankHeists
 {
     public partial class BigBankHeists : GTA.Script
     {
-        private void DisplayexitDCHstarthelp(string text)
+        private void displayhelp(string text)
         {
             // The text goes in as a single substring under the STRING format, so it is shown
             // literally and not looked up as a label.
@@ -168,7 +168,7 @@ namespace BigBankHeists
             }
         }
 
-        private Vehicle spawnvehicle2(Model name, Vector3 pos, Vector3 rot, VehicleLockStatus lockcar)
+        private Vehicle spawnvehicle(Model name, Vector3 pos, Vector3 rot, VehicleLockStatus lockcar)
         {
             // The vehicle is created with heading 0, and the full rotation is applied only once
             // the entity exists.
@@ -270,7 +270,7 @@ namespace BigBankHeists
             }
         }
 
-        private void Backroundcayohacking(string textureDict, string textureName)
+        private void cayobackground(string textureDict, string textureName)
         {
             // Phone input is blocked for this frame only, so the block lasts only while this keeps
             // being called.

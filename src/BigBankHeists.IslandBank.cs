@@ -116,15 +116,15 @@ namespace BigBankHeists
 
             if (e == 1)
             {
-                Game.Player.Character.Position = bck;
+                Game.Player.Character.Position = backpos;
                 Game.Player.Character.Heading = outhed2;
             }
 
-            // During a heist, the current hei is kept in heil before it is reset, so the last
+            // During a heist, the current hei is kept in lasthei before it is reset, so the last
             // stage value stays available after leaving.
             if (heistactive)
             {
-                heil = hei;
+                lasthei = hei;
                 hei = -1;
             }
             else
@@ -136,9 +136,9 @@ namespace BigBankHeists
             // This removes any timecycle modifier still applied, so the outside view is not left
             // tinted.
             Function.Call(Hash.CLEAR_TIMECYCLE_MODIFIER);
-            // When uy is set, these IPLs are unloaded so they do not stay in the world after the
-            // player leaves.
-            if (uy)
+            // When unloadipls is set, these IPLs are unloaded so they do not stay in the world after
+            // the player leaves.
+            if (unloadipls)
             {
                 Function.Call(Hash.REMOVE_IPL, "plg_01");
                 Function.Call(Hash.REMOVE_IPL, "prologue01");
@@ -270,39 +270,39 @@ namespace BigBankHeists
 
                 if (!Function.Call<bool>(Hash.DOES_ENTITY_EXIST, tveh))
                 {
-                    if (whib == 0)
+                    if (whichbank == 0)
                     {
-                        // tveh is read straight after spawnvehicle2, so the heading is applied to
+                        // tveh is read straight after spawnvehicle, so the heading is applied to
                         // the car just spawned. Keep the two lines together.
-                        spawnvehicle2("police2", new Vector3(-411.73f, 6111.49f, 31.41f), new Vector3(0f, 0f, 0f), VehicleLockStatus.Locked);
+                        spawnvehicle("police2", new Vector3(-411.73f, 6111.49f, 31.41f), new Vector3(0f, 0f, 0f), VehicleLockStatus.Locked);
                         tveh.Heading = 312.49f;
                     }
 
-                    if (whib == 1)
+                    if (whichbank == 1)
                     {
-                        spawnvehicle2("police2", new Vector3(-1544.69f, -489.08f, 35.61f), new Vector3(0f, 0f, 0f), VehicleLockStatus.Locked);
+                        spawnvehicle("police2", new Vector3(-1544.69f, -489.08f, 35.61f), new Vector3(0f, 0f, 0f), VehicleLockStatus.Locked);
                         tveh.Heading = 124.000f;
                     }
 
-                    if (whib == 3)
+                    if (whichbank == 3)
                     {
-                        spawnvehicle2("police2", new Vector3(401.19f, -794.63f, 29.14f), new Vector3(0f, 0f, 0f), VehicleLockStatus.Locked);
+                        spawnvehicle("police2", new Vector3(401.19f, -794.63f, 29.14f), new Vector3(0f, 0f, 0f), VehicleLockStatus.Locked);
                         tveh.Heading = 176.92f;
                     }
 
-                    if (whib == 4)
+                    if (whichbank == 4)
                     {
-                        spawnvehicle2("police2", new Vector3(902.02f, -2242.06f, 30.35f), new Vector3(0f, 0f, 0f), VehicleLockStatus.Locked);
+                        spawnvehicle("police2", new Vector3(902.02f, -2242.06f, 30.35f), new Vector3(0f, 0f, 0f), VehicleLockStatus.Locked);
                         tveh.Heading = 84.25f;
                     }
 
-                    if (whib == 5)
+                    if (whichbank == 5)
                     {
-                        spawnvehicle2("police2", new Vector3(1665.62f, 4834.24f, 41.99f), new Vector3(0f, 0f, 0f), VehicleLockStatus.Locked);
+                        spawnvehicle("police2", new Vector3(1665.62f, 4834.24f, 41.99f), new Vector3(0f, 0f, 0f), VehicleLockStatus.Locked);
                         tveh.Heading = 356.000f;
                     }
 
-                    if (whib != 2)
+                    if (whichbank != 2)
                     {
                         // tped is read straight after each spawnpedtolist call to seat that ped.
                         // Each spawn must stay directly before its SetIntoVehicle, with the driver
@@ -499,7 +499,7 @@ namespace BigBankHeists
             }
         }
 
-        private void Playbop()
+        private void playalertmusic()
         {
             Function.Call(Hash.TRIGGER_MUSIC_EVENT, "GR_SELL_HILL_CLIMB_START");
             Function.Call(Hash.SET_AUDIO_FLAG, "WantedMusicDisabled", true);
@@ -512,8 +512,8 @@ namespace BigBankHeists
             mai2 = 1;
             heistactive = false;
             hei = -1;
-            // This undoes the audio flag set by music and Playbop, so normal wanted music returns
-            // after the heist.
+            // This undoes the audio flag set by music and playalertmusic, so normal wanted music
+            // returns after the heist.
             Function.Call(Hash.SET_AUDIO_FLAG, "WantedMusicDisabled", false);
             wnt = -1;
             initb = false;
@@ -599,7 +599,7 @@ namespace BigBankHeists
             UI.Notify("Bank alerted.");
             // ofped engages hated targets within the given radius.
             ofped.Task.FightAgainstHatedTargets(88889f);
-            Playbop();
+            playalertmusic();
         }
 
         private void camalert()

@@ -321,12 +321,12 @@ namespace BigBankHeists
 
                 case 0:
                     outpos = new Vector3(-1654.806f, 500.0925f, 113.4108f);
-                    trt = 175.0355f;
+                    cartheading = 175.0355f;
                     break;
 
                 case 1:
                     outpos = new Vector3(-1649.699f, 502.2016f, 113.4108f);
-                    trt = -165.2648f;
+                    cartheading = -165.2648f;
                     break;
 
             }
@@ -337,7 +337,7 @@ namespace BigBankHeists
             vlp1 = temproprdr;
             spawnproptolistrdr(vmodel2, new Vector3(-1644.87f, 498.618f, 112.97089f), new Vector3(0f, 0f, 98.8539f), true, true, proplist2);
             vlp2 = temproprdr; spawnproptolistrdr(vmodel3, new Vector3(-1645.767f, 493.2604f, 112.97089f), new Vector3(0f, 0f, 38.311f), true, true, proplist2);
-            vlp3 = temproprdr; spawnproptolistrdr(vmodel4, new Vector3(outpos.X, outpos.Y, 112.97089f), new Vector3(0f, 0f, trt), true, true, proplist2);
+            vlp3 = temproprdr; spawnproptolistrdr(vmodel4, new Vector3(outpos.X, outpos.Y, 112.97089f), new Vector3(0f, 0f, cartheading), true, true, proplist2);
             vlp4 = temproprdr;
             outpos = tposold;
 
@@ -682,22 +682,22 @@ namespace BigBankHeists
             }
         }
         /// <summary>
-        /// A one-shot fallback. When a Looter role exists, the timer is armed (tlt is not -1),
-        /// ptrolly is -2 and 15000 ms have passed, the looter is moved straight to the trolley
+        /// A one-shot fallback. When a Looter role exists, the timer is armed (lootertimer is not
+        /// -1), ptrolly is -2 and 15000 ms have passed, the looter is moved straight to the trolley
         /// prop.
         /// </summary>
-        private void tptt()
+        private void tptotrolley()
         {
-            if (Game.GameTime > tlt + 15000 && (arole == "Looter" || brole == "Looter" || crole == "Looter") && tlt != -1 && ptrolly == -2)
+            if (Game.GameTime > lootertimer + 15000 && (arole == "Looter" || brole == "Looter" || crole == "Looter") && lootertimer != -1 && ptrolly == -2)
             {
-                tlt = -1;
+                lootertimer = -1;
                 looter.Position = pedloottrollyprop.Position;
             }
             // Any ptrolly above -2 disarms the timer, so the jump never happens once trolley
             // progress has moved past that state.
             if (ptrolly > -2)
             {
-                tlt = -1;
+                lootertimer = -1;
             }
         }
     }

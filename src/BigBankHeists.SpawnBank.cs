@@ -10,8 +10,8 @@ namespace BigBankHeists
         /// Builds the whole scene for one raid: streams map sections and animation dictionaries,
         /// places props, picks the exit for the chosen branch, and on the first call of a raid
         /// (initb false) resets its state and spawns guards, teller, keys and bystanders. Branches
-        /// for ent are 0 to 5; any other value leaves outpos, bck, outhed1, outhed2 and whib as
-        /// they were.
+        /// for ent are 0 to 5; any other value leaves outpos, backpos, outhed1, outhed2 and
+        /// whichbank as they were.
         /// </summary>
         private void spawnbank(int ent)
         {
@@ -236,55 +236,55 @@ namespace BigBankHeists
                 Script.Wait(50);
             }
             Script.Wait(10);
-            // For each branch outpos and outhed1 are one point with its heading and bck and
-            // outhed2 are a second one; whib records the branch number for later checks.
+            // For each branch outpos and outhed1 are one point with its heading and backpos and
+            // outhed2 are a second one; whichbank records the branch number for later checks.
             if (ent == 0)
             {
                 outpos = new GTA.Math.Vector3(-405.39f, 6150.61f, 31.68f);
-                bck      = new GTA.Math.Vector3(-428.19f, 6162.12f, 31.68f);
+                backpos  = new GTA.Math.Vector3(-428.19f, 6162.12f, 31.68f);
                 outhed1  = 231.69f;
                 outhed2  = 43.62f;
-                whib     = 0;
+                whichbank = 0;
             }
             if (ent == 1)
             {
                 outpos   = new GTA.Math.Vector3(-1570.72f, -481.76f, 35.82f);
-                bck      = new GTA.Math.Vector3(-1557.77f, -470.13f, 35.82f);
+                backpos  = new GTA.Math.Vector3(-1557.77f, -470.13f, 35.82f);
                 outhed1  = 179f;
                 outhed2  = 276.45f;
-                whib     = 1;
+                whichbank = 1;
             }
             if (ent == 2)
             {
                 outpos   = new GTA.Math.Vector3(386.84f, -988.51f, 29.42f);
                 outhed1  = 267.4f;
                 outhed2  = 85.14f;
-                bck      = new GTA.Math.Vector3(350.32f, -995.1f, 29.42f);
-                whib     = 2;
+                backpos  = new GTA.Math.Vector3(350.32f, -995.1f, 29.42f);
+                whichbank = 2;
             }
             if (ent == 3)
             {
-                bck      = new GTA.Math.Vector3(370.21f, -771.76f, 29.28f);
+                backpos  = new GTA.Math.Vector3(370.21f, -771.76f, 29.28f);
                 outhed2  = 359.91f;
                 outpos   = new GTA.Math.Vector3(393.44f, -782.41f, 29.29f);
                 outhed1  = 268.97f;
-                whib     = 3;
+                whichbank = 3;
             }
             if (ent == 4)
             {
-                bck      = new GTA.Math.Vector3(860.1f, -2273.51f, 30.55f);
+                backpos  = new GTA.Math.Vector3(860.1f, -2273.51f, 30.55f);
                 outhed2  = 83.78f;
                 outpos   = new GTA.Math.Vector3(882.12f, -2257.8f, 32.46f);
                 outhed1  = 356.48f;
-                whib     = 4;
+                whichbank = 4;
             }
             if (ent == 5)
             {
                 outpos   = new GTA.Math.Vector3(1683.04f, 4855.31f, 42.06f);
                 outhed1  = 97.77f;
-                bck      = new GTA.Math.Vector3(1701.61f, 4856.76f, 42.03f);
+                backpos  = new GTA.Math.Vector3(1701.61f, 4856.76f, 42.03f);
                 outhed2  = 277.79f;
-                whib     = 5;
+                whichbank = 5;
             }
 
             cashnuts = false;
@@ -612,13 +612,13 @@ namespace BigBankHeists
                     temporaryProp.Detach();
                 }
             }
-            // When a heist is already running, hei is set back from heil; for a fresh start it is
-            // set to 0 by the bof branch below, which runs after this one.
+            // When a heist is already running, hei is set back from lasthei; for a fresh start it
+            // is set to 0 by the freshheist branch below, which runs after this one.
             if (heistactive)
             {
-                hei = heil;
+                hei = lasthei;
             }
-            if (bof)
+            if (freshheist)
             {
                 heistactive = true;
                 hei = 0;

@@ -59,7 +59,7 @@ namespace BigBankHeists
             {
                 clearall();
                 mai = 0;
-                ccsai = -1;
+                hackstage = -1;
                 simpleanim = -1;
                 tl1i = -1;
                 cashtablelooting1index2 = -1;
@@ -78,7 +78,7 @@ namespace BigBankHeists
             stages();
 
             // The fingerprint minigame takes all input while it is open.
-            if (ccsai == 0)
+            if (hackstage == 0)
             {
                 fingerprint();
                 return;
@@ -91,13 +91,13 @@ namespace BigBankHeists
                 {
                     if (near(bankdoors[i], 1.5f))
                     {
-                        DisplayexitDCHstarthelp("Press ~INPUT_CONTEXT~ to enter the bank.");
+                        displayhelp("Press ~INPUT_CONTEXT~ to enter the bank.");
                         if (Game.IsKeyPressed(Keys.E))
                         {
                             fade(false, 1000);
                             Wait(1000);
                             tp(bankfront.X, bankfront.Y, bankfront.Z);
-                            bof = !heistactive;
+                            freshheist = !heistactive;
                             spawnbank(i);
                             fade(true, 1000);
                             return;
@@ -109,7 +109,7 @@ namespace BigBankHeists
                 {
                     if (!heistactive && near(safehousedoors[i], 1.5f))
                     {
-                        DisplayexitDCHstarthelp("Press ~INPUT_CONTEXT~ to enter the safehouse.");
+                        displayhelp("Press ~INPUT_CONTEXT~ to enter the safehouse.");
                         if (Game.IsKeyPressed(Keys.E))
                         {
                             safehouse(i);
@@ -134,7 +134,7 @@ namespace BigBankHeists
 
             // The island heist ends once the player is outside, well away from the bank and no
             // longer wanted.
-            if (heistactive && mai == 0 && hei == -1 && Game.Player.WantedLevel == 0 && !near(outpos, 150f) && !near(bck, 150f))
+            if (heistactive && mai == 0 && hei == -1 && Game.Player.WantedLevel == 0 && !near(outpos, 150f) && !near(backpos, 150f))
             {
                 payout();
             }
@@ -202,9 +202,9 @@ namespace BigBankHeists
             if (simpleanim == 1 && Game.GameTime > saindex + 3000)
             {
                 Game.Player.Character.Task.ClearAll();
-                if (loc == 1) { g1f = false; g1.FreezePosition = false; }
-                if (loc == 2) { g2f = false; g2.FreezePosition = false; }
-                if (loc == 3) { g3f = false; g3.FreezePosition = false; }
+                if (gatenumber == 1) { g1f = false; g1.FreezePosition = false; }
+                if (gatenumber == 2) { g2f = false; g2.FreezePosition = false; }
+                if (gatenumber == 3) { g3f = false; g3.FreezePosition = false; }
                 UI.Notify("Gate unlocked.");
                 simpleanim = -1;
             }
@@ -328,23 +328,23 @@ namespace BigBankHeists
 
             if (near(bankfront, 1.5f))
             {
-                DisplayexitDCHstarthelp("Press ~INPUT_CONTEXT~ to leave the bank.");
+                displayhelp("Press ~INPUT_CONTEXT~ to leave the bank.");
                 if (Game.IsKeyPressed(Keys.E)) { exit(0); return; }
             }
             if (near(bankback, 2f))
             {
-                DisplayexitDCHstarthelp("Press ~INPUT_CONTEXT~ to leave by the back.");
+                displayhelp("Press ~INPUT_CONTEXT~ to leave by the back.");
                 if (Game.IsKeyPressed(Keys.E)) { exit(1); return; }
             }
 
             if (!haskeys && exists(key1) && near(key1.Position, 1.5f))
             {
-                DisplayexitDCHstarthelp("Press ~INPUT_CONTEXT~ to take the keys.");
+                displayhelp("Press ~INPUT_CONTEXT~ to take the keys.");
                 if (Game.IsKeyPressed(Keys.E)) { key1.Delete(); haskeys = true; UI.Notify("Keys taken."); }
             }
             if (!haskeys && exists(key2) && near(key2.Position, 1.5f))
             {
-                DisplayexitDCHstarthelp("Press ~INPUT_CONTEXT~ to take the keys.");
+                displayhelp("Press ~INPUT_CONTEXT~ to take the keys.");
                 if (Game.IsKeyPressed(Keys.E)) { key2.Delete(); haskeys = true; UI.Notify("Keys taken."); }
             }
             if (g1f && exists(g1) && near(g1.Position, 2f)) { gate(1); }
@@ -353,8 +353,8 @@ namespace BigBankHeists
 
             if (!vdoorop && exists(termp) && near(termp.Position, 1.5f))
             {
-                DisplayexitDCHstarthelp("Press ~INPUT_CONTEXT~ to hack the vault terminal.");
-                if (Game.IsKeyPressed(Keys.E)) { defaultshi(); ccsai = 0; }
+                displayhelp("Press ~INPUT_CONTEXT~ to hack the vault terminal.");
+                if (Game.IsKeyPressed(Keys.E)) { resethack(); hackstage = 0; }
             }
         }
 
@@ -362,13 +362,13 @@ namespace BigBankHeists
         {
             if (!haskeys)
             {
-                DisplayexitDCHstarthelp("You need the ~y~keys ~w~to open this gate.");
+                displayhelp("You need the ~y~keys ~w~to open this gate.");
                 return;
             }
-            DisplayexitDCHstarthelp("Press ~INPUT_CONTEXT~ to unlock the gate.");
+            displayhelp("Press ~INPUT_CONTEXT~ to unlock the gate.");
             if (Game.IsKeyPressed(Keys.E))
             {
-                loc = n;
+                gatenumber = n;
                 simpleanimation(Game.Player.Character.Position, Game.Player.Character.Rotation, "anim@scripted@heist@ig13_jailor_key_turn@male@", "action", "action_keys", "bkr_prop_jailer_keys_01a", false, "", "");
             }
         }
@@ -379,7 +379,7 @@ namespace BigBankHeists
         /// </summary>
         private void fingerprint()
         {
-            Backroundcayohacking(hackdict, "background");
+            cayobackground(hackdict, "background");
             bigprint(hackdict, "fingerprint_hacking_minigame_fingerprints_01");
             cayobar1(hackdict, cayos1, cayogreen);
             cayobar2(hackdict, cayos2, cayogreen);
@@ -396,8 +396,8 @@ namespace BigBankHeists
 
             if (Game.IsKeyPressed(Keys.Back))
             {
-                ccsai = -1;
-                defaultshi();
+                hackstage = -1;
+                resethack();
                 return;
             }
             if (Game.IsKeyPressed(Keys.Up) && spriteYselect > 0.36f)
@@ -423,12 +423,12 @@ namespace BigBankHeists
                 if (bar == 5) { hacksix = (hacksix + step) % 8; }
                 if (bar == 6) { hackseven = (hackseven + step) % 8; }
                 if (bar == 7) { hackeight = (hackeight + step) % 8; }
-                selectingthingstuff();
+                selectslices();
             }
 
             if (hackone == 0 && hacktwo == 1 && hackthree == 2 && hackfour == 3 && hackfive == 4 && hacksix == 5 && hackseven == 6 && hackeight == 7)
             {
-                ccsai = -1;
+                hackstage = -1;
                 UI.Notify("Hack complete.");
                 if (mai == 0)
                 {
@@ -467,7 +467,7 @@ namespace BigBankHeists
             if (!b2l && exists(blp2) && near(blp2.Position, 1.8f)) { table(blp2, bl2b, bmodel); }
             if (!depo1done && exists(depobocprop2) && depobocprop2 != depobocprop22 && near(depobocprop2.Position, 1.8f))
             {
-                DisplayexitDCHstarthelp("Press ~INPUT_CONTEXT~ to drill the deposit boxes.");
+                displayhelp("Press ~INPUT_CONTEXT~ to drill the deposit boxes.");
                 if (Game.IsKeyPressed(Keys.E))
                 {
                     if (mai == 0) { createdepositscene(depobocprop2, null, "pattern_02", 0); } else { createdepositscene(depobocprop2, objblip2, "pattern_02", 1); }
@@ -475,7 +475,7 @@ namespace BigBankHeists
             }
             if (!depo22done && exists(depobocprop22) && near(depobocprop22.Position, 1.8f))
             {
-                DisplayexitDCHstarthelp("Press ~INPUT_CONTEXT~ to drill the deposit boxes.");
+                displayhelp("Press ~INPUT_CONTEXT~ to drill the deposit boxes.");
                 if (Game.IsKeyPressed(Keys.E)) { createdepositscene(depobocprop22, objblip22, "pattern_03", 2); }
             }
         }
@@ -487,7 +487,7 @@ namespace BigBankHeists
             {
                 return;
             }
-            DisplayexitDCHstarthelp("Press ~INPUT_CONTEXT~ to loot the " + type + ".");
+            displayhelp("Press ~INPUT_CONTEXT~ to loot the " + type + ".");
             if (Game.IsKeyPressed(Keys.E))
             {
                 createtrollylootingscene(prop, blip, type, index);
@@ -496,7 +496,7 @@ namespace BigBankHeists
 
         private void table(Prop prop, Blip blip, string model)
         {
-            DisplayexitDCHstarthelp("Press ~INPUT_CONTEXT~ to take the stack.");
+            displayhelp("Press ~INPUT_CONTEXT~ to take the stack.");
             if (Game.IsKeyPressed(Keys.E))
             {
                 if (model == "h4_prop_h4_cash_stack_01a") { createtablelootingscene(prop, blip, "Cash"); } else { createtablelootingscene(prop, blip, "Gold"); }
@@ -511,14 +511,14 @@ namespace BigBankHeists
         {
             if (mai == 2 && near(safehouseroom, 20f))
             {
-                DisplayexitDCHstarthelp("Press ~INPUT_CONTEXT~ to start the heist.");
+                displayhelp("Press ~INPUT_CONTEXT~ to start the heist.");
                 if (Game.IsKeyPressed(Keys.E))
                 {
                     heistactive = true;
                     totaltake = 0;
                     bhacked = false;
                     spawnguardscut();
-                    enterbank(whib);
+                    enterbank(whichbank);
                 }
                 return;
             }
@@ -560,7 +560,7 @@ namespace BigBankHeists
             }
             if (mai == 104 && exists(vaultt1prop) && near(vaultt1prop.Position, 2.5f))
             {
-                DisplayexitDCHstarthelp("Press ~INPUT_CONTEXT~ to open the vault.");
+                displayhelp("Press ~INPUT_CONTEXT~ to open the vault.");
                 if (Game.IsKeyPressed(Keys.E))
                 {
                     vaultt1prop.Rotation = new Vector3(0f, 0f, 52.7964f);
@@ -592,7 +592,7 @@ namespace BigBankHeists
                 allyfollow2();
                 if (near(outpos, 5f) && !Game.Player.Character.IsInVehicle())
                 {
-                    if (Game.Player.WantedLevel == 0) { payout(); } else { DisplayexitDCHstarthelp("Lose the ~r~cops ~w~before the drop-off."); }
+                    if (Game.Player.WantedLevel == 0) { payout(); } else { displayhelp("Lose the ~r~cops ~w~before the drop-off."); }
                 }
             }
         }
@@ -635,17 +635,17 @@ namespace BigBankHeists
 
             if (!bhacked && exists(laptopprop) && near(laptopprop.Position, 1.5f))
             {
-                DisplayexitDCHstarthelp("Press ~INPUT_CONTEXT~ to hack the laptop.");
-                if (Game.IsKeyPressed(Keys.E)) { defaultshi(); ccsai = 0; }
+                displayhelp("Press ~INPUT_CONTEXT~ to hack the laptop.");
+                if (Game.IsKeyPressed(Keys.E)) { resethack(); hackstage = 0; }
             }
             if (near(basementdoors, 2f))
             {
                 if (!bhacked)
                 {
-                    DisplayexitDCHstarthelp("The doors are locked. Hack the ~g~laptop ~w~first.");
+                    displayhelp("The doors are locked. Hack the ~g~laptop ~w~first.");
                     return;
                 }
-                DisplayexitDCHstarthelp("Press ~INPUT_CONTEXT~ to go down to the vault.");
+                displayhelp("Press ~INPUT_CONTEXT~ to go down to the vault.");
                 if (Game.IsKeyPressed(Keys.E))
                 {
                     fade(false, 1000);
@@ -678,11 +678,11 @@ namespace BigBankHeists
 
         /// <summary>
         /// The Looter, by ptrolly: -1 picks an unlooted cart and sends the looter, -2 on the way
-        /// (tptt's fallback), 1 looting, 2 done.
+        /// (tptotrolley's fallback), 1 looting, 2 done.
         /// </summary>
         private void looterstages()
         {
-            tptt();
+            tptotrolley();
             if (ptrolly == -1)
             {
                 looter = null;
@@ -697,7 +697,7 @@ namespace BigBankHeists
                 if (looter != null && pedloottrollyprop != null)
                 {
                     looter.Task.GoTo(pedloottrollyprop.Position);
-                    tlt = Game.GameTime;
+                    lootertimer = Game.GameTime;
                     ptrolly = -2;
                 }
             }

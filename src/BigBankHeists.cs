@@ -106,7 +106,7 @@ namespace BigBankHeists
 
         private int hackone = 1;
 
-        private int ccsai = -1;
+        private int hackstage = -1;
 
         private float spriteXselect = 0.326f;
 
@@ -421,7 +421,7 @@ namespace BigBankHeists
 
         private int mouthtimer;
 
-        private int tlt;
+        private int lootertimer;
 
         private bool cam1;
 
@@ -440,7 +440,7 @@ namespace BigBankHeists
 
 
         private int tem3;
-        private int whib;
+        private int whichbank;
 
         private bool haskeys;
 
@@ -458,7 +458,7 @@ namespace BigBankHeists
 
         private Ped ofped;
 
-        private int heil;
+        private int lasthei;
 
         private int preloadcashtrollyp2;
 
@@ -609,7 +609,7 @@ namespace BigBankHeists
 
         private int coptimer;
 
-        private float trt;
+        private float cartheading;
 
         private bool shmo;
 
@@ -707,17 +707,17 @@ namespace BigBankHeists
 
         private int wnt;
 
-        private int loc;
+        private int gatenumber;
 
         private Vector3 outpos;
 
-        private Vector3 bck;
+        private Vector3 backpos;
 
         private int timepeds;
 
-        private bool bof;
+        private bool freshheist;
 
-        private bool uy;
+        private bool unloadipls;
 
         private Prop rootprop;
 
